@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Bubbles : MonoBehaviour
+{
+    public GameObject bubble;
+    public GameObject darkBubble;
+    public Collider collider;
+    public Text names;
+    public Text message;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    public void ShowBubbles(int aux)
+    {
+        if(!string.IsNullOrWhiteSpace(names.text) && aux == 1)
+            darkBubble.SetActive(true);
+
+        if(!string.IsNullOrWhiteSpace(message.text) && aux == 2)
+            bubble.SetActive(true);
+    }
+
+    public void HideBubbles(int aux)
+    {
+        if(aux == 2)
+            bubble.SetActive(false);
+        
+        if(aux == 1)
+            darkBubble.SetActive(false);
+        collider.enabled = false;
+    }
+
+    public void ShowNames()
+    {
+    }
+
+}
