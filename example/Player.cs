@@ -83,5 +83,5 @@ public static class Player
 
     // By name, or Parent/name.
     public static GameObject Find(string name) =>
-        Engine.Objects.FirstOrDefault(g => g.name == name || g.transform.parent?.name + "/" + g.name == name) ?? throw new Exception("no object " + name);
+        Engine.Objects.FirstOrDefault(g => g.name == name || g.transform.parent?.gameObject.name + "/" + g.name == name) ?? throw new Exception("no object " + name);
 }

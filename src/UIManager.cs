@@ -61,14 +61,14 @@ public class UIManager : MonoBehaviour
         if (!string.IsNullOrEmpty(nameField.text) &&
             !string.IsNullOrEmpty(ageField.text))
         {
+            // Throws if the age text is not an integer, before the panels below switch.
+            age = int.Parse(ageField.text);
+
             HideAll();
             menuParticles.gameObject.SetActive(false);
             memory.SetActive(true);
 
             name = nameField.text;
-            // Throws if the age text is not an integer, and the panels above have already switched
-            // by then.
-            age = int.Parse(ageField.text);
 
             GameManager.instance.Play();
         }
@@ -95,7 +95,6 @@ public class UIManager : MonoBehaviour
 
     public void EventSteps()//funcion asociada a los botones
     {
-        HideAllEvents();
         // Checks run from the last step down so one click advances at most one step; checking
         // upward would let a step just set to 1 fall through to the next test.
         if (step == 4 && !string.IsNullOrEmpty(messageEvent.text))

@@ -26,5 +26,5 @@ public abstract class Scene
 
     protected static GameObject Find(string name) => Player.Find(name);
     protected static T Get<T>(string name) => Find(name).GetComponent<T>();
-    protected static bool Shown(string name) => Find(name).activeInHierarchy;
+    protected static bool Shown(string name) => Find(name).activeSelf;
 }
