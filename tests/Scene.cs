@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -22,6 +24,16 @@ public abstract class Scene
             Player.Do(line);
             Engine.Frame();
         }
+    }
+
+    protected static string Printed(params string[] lines)
+    {
+        var console = Console.Out;
+        var printed = new StringWriter();
+        Console.SetOut(printed);
+        try { Do(lines); }
+        finally { Console.SetOut(console); }
+        return printed.ToString();
     }
 
     protected static GameObject Find(string name) => Player.Find(name);
