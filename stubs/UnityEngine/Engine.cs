@@ -28,7 +28,7 @@ namespace UnityEngine
             Wake();
         }
 
-        // The prefab kept out of the scene, as an asset is.
+        // Takes an object and its children out of the scene: a prefab, kept as an asset is, or a destroyed object.
         public static void Prefab(GameObject g)
         {
             Objects.Remove(g);

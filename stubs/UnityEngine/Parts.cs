@@ -73,7 +73,6 @@ namespace UnityEngine.AI
 
         public Vector3 destination
         {
-            get => target;
             set { target = value; going = true; }
         }
 
