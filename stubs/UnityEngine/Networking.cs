@@ -19,7 +19,7 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-        internal readonly HttpRequestMessage request;
+        readonly HttpRequestMessage request;
         public DownloadHandler downloadHandler = new DownloadHandler();
         public bool isNetworkError, isHttpError;
 

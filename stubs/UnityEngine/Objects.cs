@@ -32,7 +32,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var map = new Dictionary<Object, Object>();
-            var copy = Clone((original as GameObject) ?? ((Component)(object)original).gameObject, null, map);
+            var copy = Clone(original as GameObject, null, map);
             foreach (var (from, to) in map.Where(p => p.Key is Component).Select(p => (p.Key, p.Value)))
                 for (var t = from.GetType(); t != typeof(Component); t = t.BaseType)
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
