@@ -53,12 +53,12 @@ public class GetVersion : MonoBehaviour
 
                 versiones = JsonUtility.FromJson<Versiones>(www.downloadHandler.text);
 
-                if (versiones.items[0].version > float.Parse(Application.version))
+                if (versiones.items[0].version > float.Parse(Application.version, System.Globalization.CultureInfo.InvariantCulture))
                 {
 
 
                     win.SetActive(true);
-                    newVersionTx.text = "Beta " + versiones.items[0].version.ToString();
+                    newVersionTx.text = "Beta " + versiones.items[0].version.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                     if(PlayerPrefs.GetInt("language") == 0)
                     {

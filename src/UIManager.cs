@@ -88,9 +88,9 @@ public class UIManager : MonoBehaviour
         HideAll();
         evento.SetActive(true);
         HideAllEvents();
-        // Always starts on the first panel, but does not reset step, so it resumes where a
-        // previous unfinished event left off.
-        eventSteps[0].SetActive(true);
+        // Shows the current step's panel: step is not reset, so it resumes where a previous
+        // unfinished event left off.
+        eventSteps[step].SetActive(true);
     }
 
     public void EventSteps()//funcion asociada a los botones

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -33,6 +34,7 @@ public class ServerTests : Scene, IDisposable
     {
         servers.ForEach(s => s.Close());
         Environment.SetEnvironmentVariable("STUB_SERVER", null);
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     }
 
     [Fact]
@@ -52,6 +54,10 @@ public class ServerTests : Scene, IDisposable
         Assert.Equal("OpenURL https://app.studio-app.example\n", Printed("click GetVersion DownloadNew"));
         Do("click GetVersion Continue");
         Assert.Equal("Menu", Engine.Scene);
+        CultureInfo.CurrentCulture = new CultureInfo("es-ES");
+        Open(Scenes.First);
+        Engine.Run(0.1f);
+        Assert.Equal("Beta 1.1", Get<Text>("newVersionTx").text);
     }
 
     [Theory]
