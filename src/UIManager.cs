@@ -52,7 +52,7 @@ public class UIManager : MonoBehaviour
         register.SetActive(true);
     }
 
-    string name;
+    string playerName;
     public int age;
     public InputField nameField;
     public InputField ageField;
@@ -68,7 +68,7 @@ public class UIManager : MonoBehaviour
             menuParticles.gameObject.SetActive(false);
             memory.SetActive(true);
 
-            name = nameField.text;
+            playerName = nameField.text;
 
             GameManager.instance.Play();
         }
