@@ -18,11 +18,11 @@ public class AjusteCanvas : MonoBehaviour
 
     void Ajustar()
     {
-        if (((float)Screen.height / (float)Screen.width) < 1.75f)
+        if (((float)Screen.height / Screen.width) < 1.75f)
         {
             GetComponent<CanvasScaler>().matchWidthOrHeight = 0f;
         }
-        if (((float)Screen.height / (float)Screen.width) > 1.8f)
+        if (((float)Screen.height / Screen.width) > 1.8f)
         {
             GetComponent<CanvasScaler>().matchWidthOrHeight = 1f;
         }
