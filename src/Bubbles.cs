@@ -21,21 +21,21 @@ public class Bubbles : MonoBehaviour
         
     }
 
-    public void ShowBubbles(int aux)
+    public void ShowBubbles(int bubbleType)
     {
-        if(!string.IsNullOrWhiteSpace(names.text) && aux == 1)
+        if(!string.IsNullOrWhiteSpace(names.text) && bubbleType == 1)
             darkBubble.SetActive(true);
 
-        if(!string.IsNullOrWhiteSpace(message.text) && aux == 2)
+        if(!string.IsNullOrWhiteSpace(message.text) && bubbleType == 2)
             bubble.SetActive(true);
     }
 
-    public void HideBubbles(int aux)
+    public void HideBubbles(int bubbleType)
     {
-        if(aux == 2)
+        if(bubbleType == 2)
             bubble.SetActive(false);
         
-        if(aux == 1)
+        if(bubbleType == 1)
             darkBubble.SetActive(false);
         collider.enabled = false;
     }
